@@ -152,6 +152,7 @@ namespace BRALABEX.ViewModel
             // Other screens change the overlay through these Navigator events. The handlers take
             // the event's sender as the new overlay content or visibility.
             Navigator.OverlayContentChanged += HandleOverlayContentChanged;
+            Navigator.OverlayContentChanged += HandleNavigationEvent;
 
             // Fills the HCSettings fields that ProductName, OperatingSystem and ComputerImage copy
             // lazily. Those getters return empty and retry on each read until the matching setting
@@ -257,6 +258,7 @@ namespace BRALABEX.ViewModel
         /// <param name="sender">sender object</param>
         public void HandleFeedbackCommand(object sender)
         {
+            LaunchCF(sender);
         }
 
         private int m_FeedbackContext;
