@@ -19,7 +19,8 @@ namespace BRALABEX.Utils
 
         public static void DeleteXMLLog()
         {
-            File.Delete(LogFile);
+            if (File.Exists(LogFile))
+                File.Delete(LogFile);
         }
 
         public static void CreateXMLLog()
