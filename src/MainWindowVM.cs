@@ -1571,13 +1571,14 @@ namespace BRALABEX.ViewModel
                 // from CommonUtils.GetHPPath, followed by the fixed resources subkey.
                 string bit = HPSACommon.Set64BitPath() + CommonUtils.GetHPPath();
                 string keyname = @"SOFTWARE\" + bit + @"\HPActiveSupport\Resources\CyneVan";
-                RegistryKey keystore = Registry.LocalMachine.OpenSubKey(keyname, true);
-
-                // Converted to UTC before formatting, so the literal Z at the end of the stored
-                // value matches the time it labels.
-                DateTime GMTTime = DateTime.Now.ToUniversalTime();
-                keystore.SetValue("LastRun", GMTTime.ToString("yyyy-MM-ddTHH:mm:ssZ"));
-                keystore.SetValue("OverallResult", (int)resultId);
+                using (RegistryKey keystore = Registry.LocalMachine.OpenSubKey(keyname, true))
+                {
+                    // Converted to UTC before formatting, so the literal Z at the end of the stored
+                    // value matches the time it labels.
+                    DateTime GMTTime = DateTime.Now.ToUniversalTime();
+                    keystore.SetValue("LastRun", GMTTime.ToString("yyyy-MM-ddTHH:mm:ssZ"));
+                    keystore.SetValue("OverallResult", (int)resultId);
+                }
             }
             catch (Exception ex)
             {
@@ -1944,12 +1945,13 @@ namespace BRALABEX.ViewModel
             ErrorDetail = HPPTUXMLLogging.ReadXML(_executionTimes, StateDataHelper.StateDataHandlerObject);
             // The stamp is month, day, year, hour, minute and second joined by '+'. Each part has
             // no zero padding and uses local time, unlike the UTC value written to the registry.
-            HCSettings.LastOptimized = "" + DateTime.Now.Month + "+" +
-                DateTime.Now.Day + "+" +
-                DateTime.Now.Year + "+" +
-                DateTime.Now.Hour + "+" +
-                DateTime.Now.Minute + "+" +
-                DateTime.Now.Second;
+            DateTime now = DateTime.Now;
+            HCSettings.LastOptimized = "" + now.Month + "+" +
+                now.Day + "+" +
+                now.Year + "+" +
+                now.Hour + "+" +
+                now.Minute + "+" +
+                now.Second;
             LastOptimizedValue = HCSettings.LastOptimized;
 
             StateData_StatusResult resultId;
