@@ -1474,28 +1474,28 @@ namespace BRALABEX.ViewModel
         private bool CheckAndEnableOptionalTasks()
         {
 
-            string[] splitString;
+            string[] tasks;
 
             if (CommandLineParser.OptionalTasks.Contains(","))
             {
-                splitString = CommandLineParser.OptionalTasks.Split(',');
+                tasks = CommandLineParser.OptionalTasks.Split(',');
             }
             else
             {
                 // The single-item case is lowercased here, but the checks below lowercase every
                 // item again, so letter case never matters.
-                splitString = new string[1] { CommandLineParser.OptionalTasks.ToLower() };
+                tasks = new string[1] { CommandLineParser.OptionalTasks.ToLower() };
             }
 
-            if (splitString.Length > 2)
+            if (tasks.Length > 2)
             {
                 return false;
             }
 
 
-            foreach (string splitString_item in splitString)
+            foreach (string task in tasks)
             {
-                if (!splitString_item.ToLower().Equals("crb") && !splitString_item.ToLower().Equals("cwb"))
+                if (!task.ToLower().Equals("crb") && !task.ToLower().Equals("cwb"))
                 {
                     return false;
                 }
@@ -1503,15 +1503,15 @@ namespace BRALABEX.ViewModel
 
             // The second pass runs only after every item has passed the first, which keeps a
             // partly valid list from checking any box.
-            foreach (string splitString_item in splitString)
+            foreach (string task in tasks)
             {
-                if (splitString_item.ToLower().Equals("crb"))
+                if (task.ToLower().Equals("crb"))
                 {
                     this.ChkEmptyRecycleBinIsSelected = true;
                     continue;
                 }
 
-                if (splitString_item.ToLower().Equals("cwb"))
+                if (task.ToLower().Equals("cwb"))
                 {
                     this.ChkClearBrowserCheckIsSelected = true;
                     continue;
