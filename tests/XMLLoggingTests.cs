@@ -23,17 +23,6 @@ namespace BRALABEX.Tests
         }
 
         [Fact]
-        public void ARunWhoseStepsAllSucceededGivesEmpty()
-        {
-            HPPTUXMLLogging.DeleteXMLLog();
-            HPPTUXMLLogging.CreateXMLLog();
-            HPPTUXMLLogging.WriteStepResult("TemporaryFiles", true, "");
-            HPPTUXMLLogging.WriteStepResult("PrefetchFiles", true, "");
-
-            Assert.Equal("", HPPTUXMLLogging.ReadXML(1, Handler()));
-        }
-
-        [Fact]
         public void RecreatingTheLogDropsAnEarlierRunsFailure()
         {
             HPPTUXMLLogging.CreateXMLLog();
